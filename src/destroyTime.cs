@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[System.Serializable]
+public class destroyTime : MonoBehaviour {
+
+	public float destroyAfter = 2;
+	private float timer;
+
+	// Use this for initialization
+	public override void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+	// Zero or negative destroyAfter removes the object on its first frame.
+	timer += Time.deltaTime;
+	if (timer >= destroyAfter) {Destroy(gameObject);}
+	}
+	public override void Main() {}
+}

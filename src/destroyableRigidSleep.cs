@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class destroyableRigidSleep : MonoBehaviour {
+
+	
+	/// <summary>
+	/// Body starts asleep, so it stays still until a contact wakes it.
+	/// </summary>
+	public override void Awake () {
+		
+		//rigidbody is sleeping when traffic is not near
+		gameObject.rigidbody.Sleep();
+	
+	}
+	public override void Main() {}
+}

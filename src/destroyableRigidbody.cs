@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class destroyableRigidbody : MonoBehaviour {
+
+	
+	// Use this for initialization
+	public override void Awake () {
+		gameObject.rigidbody.isKinematic = true;
+	}
+	public override void OnTriggerEnter (Collider other) {
+        // Terrain contact is ignored; any other trigger hands the body to physics.
+        if( other.name != "Terrain")
+		{gameObject.rigidbody.isKinematic=false;}
+	}
+	public override void Main() {}
+}
