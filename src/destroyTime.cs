@@ -7,15 +7,15 @@ public class destroyTime : MonoBehaviour {
 	private float timer;
 
 	// Use this for initialization
-	public override void Start () {
+	public virtual void Start () {
 	
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public virtual void Update () {
 	// Zero or negative destroyAfter removes the object on its first frame.
 	timer += Time.deltaTime;
 	if (timer >= destroyAfter) {Destroy(gameObject);}
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -7,11 +7,11 @@ public class destroyableRigidSleep : MonoBehaviour {
 	/// <summary>
 	/// Body starts asleep, so it stays still until a contact wakes it.
 	/// </summary>
-	public override void Awake () {
+	public virtual void Awake () {
 		
 		//rigidbody is sleeping when traffic is not near
 		gameObject.rigidbody.Sleep();
 	
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -5,13 +5,13 @@ public class destroyableRigidbody : MonoBehaviour {
 
 	
 	// Use this for initialization
-	public override void Awake () {
+	public virtual void Awake () {
 		gameObject.rigidbody.isKinematic = true;
 	}
-	public override void OnTriggerEnter (Collider other) {
+	public virtual void OnTriggerEnter (Collider other) {
         // Terrain contact is ignored; any other trigger hands the body to physics.
         if( other.name != "Terrain")
 		{gameObject.rigidbody.isKinematic=false;}
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

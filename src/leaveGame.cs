@@ -8,7 +8,7 @@ public class leaveGame : MonoBehaviour {
 	public GUIText back;
 	
 		//shows exit gui
-	public override void Awake () {
+	public virtual void Awake () {
 		// Set once: x at half width, y at quarter, half and three-quarter height.
 		leave.pixelOffset = new Vector2(Screen.width/2, Screen.height * 0.25f);
 		restart.pixelOffset = new Vector2(Screen.width/2, Screen.height * 0.5f);
@@ -16,10 +16,10 @@ public class leaveGame : MonoBehaviour {
 	}
 	
 	// Use this for initialization
-	public override void Start () {
+	public virtual void Start () {
 	
 	}
-	public override void Update () {
+	public virtual void Update () {
         // Only touches that began this frame count, so holding a finger never retriggers.
         foreach (Touch touch in Input.touches) { 
 			if (touch.phase == TouchPhase.Began)
@@ -35,5 +35,5 @@ public class leaveGame : MonoBehaviour {
 			}
 		}
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -5,7 +5,7 @@ public class loading : MonoBehaviour {
 
 	public int currentTrack;
 	// Use this for initialization
-	public override void Start () {
+	public virtual void Start () {
 		currentTrack = PlayerPrefs.GetInt("SelectedTrack");
 		
 		// Values outside 1 to 4, including 0 when the key is unset, load no level.
@@ -19,5 +19,5 @@ public class loading : MonoBehaviour {
 			{Application.LoadLevel("Level4");}
 	}
 
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -9,8 +9,8 @@ public class playSound : MonoBehaviour {
 	public AudioClip nitroSound;
 	
 	// Update is called once per frame
-	public override void Update () {
+	public virtual void Update () {
 		
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -8,19 +8,19 @@ public class quitMenu : MonoBehaviour {
 	public GUIText no;
 	
 		//shows exit gui
-	public override void Awake () {
+	public virtual void Awake () {
 		// Yes sits right of centre and no sits left, both at half screen height.
 		yes.pixelOffset = new Vector2(Screen.width * 0.65f, Screen.height/2);
 		no.pixelOffset = new Vector2(Screen.width * 0.35f, Screen.height/2);
 	}
 	
 	// Use this for initialization
-	public override IEnumerator Start () {
+	public virtual IEnumerator Start () {
 	
 	// Update keeps running during this wait, so taps are accepted at once.
 	yield return new WaitForSeconds(3);
 	}
-	public override void Update () {
+	public virtual void Update () {
         foreach (Touch touch in Input.touches) { 
 			if (touch.phase == TouchPhase.Began)
 			{
@@ -35,5 +35,5 @@ public class quitMenu : MonoBehaviour {
 			}
 		}
 	}		
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -11,11 +11,11 @@ public class rocketExplosion : MonoBehaviour {
 	public AudioClip boom;
 
 
-	public override void Start () {
+	public virtual void Start () {
 		// Rockets that never hit anything are removed after six seconds.
 		Destroy(gameObject,6);
 	}
-public override void OnCollisionEnter (Collision collision) {
+public virtual void OnCollisionEnter (Collision collision) {
         Vector3 explosionPos = transform.position;
 
 		// Tagged targets also get knocked back; other contacts only explode.
@@ -34,8 +34,8 @@ public override void OnCollisionEnter (Collision collision) {
 			Destroy (gameObject);
 		}
     }
-	public override void Update () {
+	public virtual void Update () {
 	
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

@@ -11,11 +11,11 @@ public class rocketExplosionPlayer : MonoBehaviour {
 	public AudioClip boom;
 
 
-	public override void Start () {
+	public virtual void Start () {
 		// Removed after six seconds if it never hits anything.
 		Destroy(gameObject,6);
 	}
-public override void OnCollisionEnter (Collision collision) {
+public virtual void OnCollisionEnter (Collision collision) {
         Vector3 explosionPos = transform.position;
 
 		// Player contact neither explodes nor removes the rocket.
@@ -39,8 +39,8 @@ public override void OnCollisionEnter (Collision collision) {
 			Destroy (gameObject);
 		}
     }
-	public override void Update () {
+	public virtual void Update () {
 	
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }

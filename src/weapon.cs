@@ -7,7 +7,7 @@ public class weapon : MonoBehaviour {
     public bool timerON;
     public float timer;
     
-    public override void Update () {
+    public virtual void Update () {
         
         bool inputR = true;
         
@@ -31,5 +31,5 @@ public class weapon : MonoBehaviour {
             timer = 0;
         }
 	}
-	public override void Main() {}
+	public virtual void Main() {}
 }
