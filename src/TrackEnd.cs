@@ -78,6 +78,11 @@ public class TrackEnd : MonoBehaviour {
 					PlayerPrefs.SetInt("Rocket",0);
 					Application.LoadLevel("Level3");
 				}
+				else if(currentTrack==4){
+					PlayerPrefs.SetInt("Nitro",0);
+					PlayerPrefs.SetInt("Rocket",0);
+					Application.LoadLevel("Level4");
+				}
 			}
 		}
 	}
