@@ -212,20 +212,20 @@ public class CarControl : MonoBehaviour {
 
             torqueLvl = PlayerPrefs.GetInt("Car1torL");
             topSpeedLvl = PlayerPrefs.GetInt("Car1topSL");
-            nitroForce = PlayerPrefs.GetInt("nitroLvl1");  
+            nitroForce = PlayerPrefs.GetInt("Car1nitroL");  
 	}else if(selectedCar == 2){
 
 
             torqueLvl = PlayerPrefs.GetInt("Car2torL");
             topSpeedLvl = PlayerPrefs.GetInt("Car2topSL");
-            nitroForce = PlayerPrefs.GetInt("nitroLvl2");
+            nitroForce = PlayerPrefs.GetInt("Car2nitroL");
 
 		}else if(selectedCar == 3){
 			
 			
             torqueLvl = PlayerPrefs.GetInt("Car3torL");
             topSpeedLvl = PlayerPrefs.GetInt("Car3topSL");
-            nitroForce = PlayerPrefs.GetInt("nitroLvl3");
+            nitroForce = PlayerPrefs.GetInt("Car3nitroL");
 
         }
         // Boost length grows half a second per stored nitro level. Example: level 2 gives 1.5 +
@@ -300,7 +300,7 @@ public class CarControl : MonoBehaviour {
 		    wrongWay.enabled = true;
 		
 		//wrong way detection
-		if(positionCounter>oldDistance)
+		if(positionCounter<oldDistance)
 			wrong = 1;
 		else
 			wrong = 0;
