@@ -93,12 +93,12 @@ public class Host
 		return g;
 	}
 
-	/// <summary>Delivers a contact to both objects, each told of the other's collider, then runs a frame.</summary>
+	/// <summary>Delivers a contact to both objects in the next frame's physics step, each told of the
+	/// other's collider.</summary>
 	public void Contact(string message, string a, string b)
 	{
 		GameObject first = Find(a), second = Find(b);
-		Send(first, message, second);
-		Send(second, message, first);
+		Engine.Contacts = () => { Send(first, message, second); Send(second, message, first); };
 		Frame();
 	}
 

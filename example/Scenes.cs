@@ -247,7 +247,7 @@ public static class Scenes
 				.Select((p, k) => With<WayPoint>("WP" + (i + 1) + k, waypoints.transform, p + new Vector3(3 * i, 0, 0))).ToArray();
 			for (int k = 0; k < path.Length; k++) { path[k].next = path[(k + 1) % path.Length]; path[k].isStart = k == 0; }
 			Set(waypoints, "waypointContainer", waypoints.gameObject);
-			var enemy = Obj(id, position: StartPosition + new Vector3(4 * (i - 1), 0, -6), tag: id);
+			var enemy = Obj(id, position: StartPosition + new Vector3(i == 0 ? -6 : 6 * i, 0, 0), tag: id);
 			enemy.AddComponent<Rigidbody>().mass = 1000;
 			enemy.AddComponent<AudioSource>();
 			enemy.AddComponent<Collider>();

@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Object> Resources = new Dictionary<string, Object>();
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
+		/// <summary>Contacts the host delivers after this frame's physics step, as Unity does.</summary>
+		public static Action Contacts;
 		public static bool QuitRequested;
 		public static int FrameCount, LoadFrame;
 
@@ -109,6 +111,9 @@ namespace UnityEngine
 				Time.deltaTime = Step;
 				foreach (var b in ready) if (b.enabled && !b.destroyed) Send(b, "FixedUpdate");
 			}
+			var contacts = Contacts;
+			Contacts = null;
+			if (contacts != null) contacts();
 			Time.deltaTime = Step * Time.timeScale;
 			time += Time.deltaTime;
 			foreach (var b in ready) if (b.enabled && !b.destroyed) Send(b, "Update");
