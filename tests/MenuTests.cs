@@ -23,6 +23,23 @@ static class Play
 public class MenuTests
 {
 	[Fact]
+	public void APlayerGoesFromTheMenuThroughTheShopAndARaceBackToTheLobby()
+	{
+		var host = new Host();
+		string report = "";
+		foreach (var line in new[] { "tap START", "tap selectButton", "tap nextButton", "tap selectButton", "frames 60" })
+			report = host.Run(line);
+		Assert.StartsWith("scene: Level1", report);
+		Assert.Contains("lapCheckpoint: Position: 1 Lap: 0/2", report);
+		for (int i = 0; i < 9; i++) report = host.Run("enter Checkpoint" + i % 4 + " PlayerColl");
+		Assert.StartsWith("scene: TrackEnd", report);
+		Assert.Contains("TOTAL COINS: 10000", report);
+		report = host.Run("tap continu");
+		Assert.StartsWith("scene: Lobby", report);
+		Assert.Contains("currCoinsGUI: YOUR COINS : 10000", report);
+	}
+
+	[Fact]
 	public void MainMenuSavesTheSlidersAndClicksOnEachSfxChange()
 	{
 		var host = new Host();

@@ -321,7 +321,8 @@ public class RaceTests
 		Assert.True(rocket == null);
 		Assert.True(Host.Find("Enemy1").rigidbody.velocity.y > 0);
 		Assert.False(GameObject.Find("Explosion(Clone)") is null);
-		host.Frames(50);
+		host.Frames(110);
+		Assert.True(GameObject.Find("Explosion(Clone)") is null);
 		host.Tap("fireButton");
 		Assert.Equal(0, Inventory.inventoryArray[1]);
 	}
