@@ -78,7 +78,7 @@ namespace UnityEngine
 			foreach (var f in type.GetFields())
 			{
 				var t = f.FieldType;
-				if (!f.IsStatic && f.GetValue(c) == null && t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t)
+				if (!f.IsStatic && f.GetValue(c) == null && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
 					&& !t.IsArray && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t))
 					f.SetValue(c, System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t));
 			}

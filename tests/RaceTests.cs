@@ -45,6 +45,8 @@ public class RaceTests
 		host.Frames(1);
 		Assert.Contains(GUI.Drawn, c => c.text == "TILT");
 		Assert.Equal(1, PlayerPrefs.GetInt("Tilt"));
+		Assert.Equal(10, PlayerPrefs.GetInt("Sensitivity"));
+		Assert.Equal(10, CarControl.sensitivity);
 		host.Tap("Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Play.Get<InGamePause>("GameManager").enabled);
@@ -137,6 +139,13 @@ public class RaceTests
 		host.Frames(5);
 		Assert.True(car.turn > 0 && car.wheelFL.steerAngle > 0);
 		host.Release("right");
+		int camera = CarControl.cameraPos;
+		host.Tap("next");
+		host.Tap("next");
+		Assert.Equal((camera + 1) % 3, CarControl.cameraPos);
+		host.Frames(50);
+		host.Tap("next");
+		Assert.Equal((camera + 2) % 3, CarControl.cameraPos);
 		host.Run("move Car2(Clone) 90 0 140");
 		host.Tap("reset");
 		Assert.Equal(new Vector3(100, 0, 150), car.transform.position);
