@@ -162,25 +162,26 @@ namespace UnityEngine
 			return Clicked(Draw("Button", position, text), out at);
 		}
 
-		/// <summary>Returns the value, moved to the clicked point when clicked inside; the thumb keeps
-		/// it between the ends less the thumb size.</summary>
 		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue)
 		{
-			Vector2 at;
-			var r = Place(position);
-			if (Clicked(r, out at)) value = leftValue + (at.x - r.x) / r.width * (rightValue - leftValue);
-			value = Mathf.Clamp(value, Math.Min(leftValue, rightValue), Math.Max(leftValue, rightValue) - size);
-			Draw("HorizontalScrollbar", position, null, value);
-			return value;
+			return Scrollbar("HorizontalScrollbar", position, value, size, leftValue, rightValue);
 		}
 
 		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue)
 		{
+			return Scrollbar("VerticalScrollbar", position, value, size, topValue, bottomValue);
+		}
+
+		/// <summary>Returns the value, moved to the clicked point when clicked inside; the thumb keeps
+		/// it between the ends less the thumb size.</summary>
+		static float Scrollbar(string kind, Rect position, float value, float size, float start, float end)
+		{
 			Vector2 at;
 			var r = Place(position);
-			if (Clicked(r, out at)) value = topValue + (at.y - r.y) / r.height * (bottomValue - topValue);
-			value = Mathf.Clamp(value, Math.Min(topValue, bottomValue), Math.Max(topValue, bottomValue) - size);
-			Draw("VerticalScrollbar", position, null, value);
+			if (Clicked(r, out at))
+				value = start + (kind[0] == 'H' ? (at.x - r.x) / r.width : (at.y - r.y) / r.height) * (end - start);
+			value = Mathf.Clamp(value, Math.Min(start, end), Math.Max(start, end) - size);
+			Draw(kind, position, null, value);
 			return value;
 		}
 
