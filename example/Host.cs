@@ -154,7 +154,8 @@ public class Host
 		return Report();
 	}
 
-	/// <summary>The scene, each enabled GUIText as name: text, the enabled buttons, what OnGUI drew,
+	/// <summary>The scene, each enabled GUIText as name: text, the enabled buttons, the particle effects
+	/// emitting, what OnGUI drew,
 	/// then what the game opened, logged or asked for since the last report.</summary>
 	public string Report()
 	{
@@ -163,6 +164,8 @@ public class Host
 		foreach (var t in elements.OfType<GUIText>().Where(t => t.text != ""))
 			s.Append("  " + t.name + ": " + t.text.Replace("\n", " | ") + "\n");
 		s.Append("  buttons: " + string.Join(" ", elements.OfType<GUITexture>().Select(b => b.name)) + "\n");
+		var effects = Engine.Live().Select(g => g.GetComponent<ParticleSystem>()).Where(p => p && p.enableEmission).ToList();
+		if (effects.Count > 0) s.Append("  effects: " + string.Join(" ", effects.Select(p => p.transform.root.name + (p.transform.parent is null ? "" : "/" + p.name))) + "\n");
 		foreach (var c in GUI.Drawn)
 			s.Append("  gui " + c.kind + ": " + (c.text ?? c.value.ToString("0.00", CultureInfo.InvariantCulture)) + "\n");
 		foreach (var url in Engine.OpenedUrls.Skip(urlsShown)) s.Append("  opened URL: " + url + "\n");
