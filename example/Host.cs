@@ -167,7 +167,11 @@ public class Host
 		var effects = Engine.Live().Select(g => g.GetComponent<ParticleSystem>()).Where(p => p && p.enableEmission).ToList();
 		if (effects.Count > 0) s.Append("  effects: " + string.Join(" ", effects.Select(p => p.transform.root.name + (p.transform.parent is null ? "" : "/" + p.name))) + "\n");
 		foreach (var c in GUI.Drawn)
-			s.Append("  gui " + c.kind + ": " + (c.text ?? c.value.ToString("0.00", CultureInfo.InvariantCulture)) + "\n");
+		{
+			var at = Centre(c.rect);
+			s.Append(string.Format(CultureInfo.InvariantCulture, "  gui {0}: {1} at {2:0},{3:0}{4}\n", c.kind, c.text ?? c.value.ToString("0.00", CultureInfo.InvariantCulture),
+				at.x, Screen.height - at.y, c.alpha < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", c.alpha) : ""));
+		}
 		foreach (var url in Engine.OpenedUrls.Skip(urlsShown)) s.Append("  opened URL: " + url + "\n");
 		urlsShown = Engine.OpenedUrls.Count;
 		foreach (var group in Engine.Log.Skip(logShown).GroupBy(l => l)) s.Append("  log: " + group.Key + (group.Count() > 1 ? " (x" + group.Count() + ")" : "") + "\n");

@@ -116,7 +116,7 @@ namespace UnityEngine
 		{
 			public string kind, text;
 			public Rect rect;
-			public float value;
+			public float value, alpha;
 		}
 
 		public static readonly List<Control> Drawn = new List<Control>();
@@ -146,7 +146,7 @@ namespace UnityEngine
 		static Rect Draw(string kind, Rect position, string text, float value = 0)
 		{
 			var r = Place(position);
-			Drawn.Add(new Control { kind = kind, text = text, rect = r, value = value });
+			Drawn.Add(new Control { kind = kind, text = text, rect = r, value = value, alpha = color.a });
 			return r;
 		}
 
