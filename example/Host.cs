@@ -26,7 +26,7 @@ public class Host
 		Load("MainMenu");
 	}
 
-	/// <summary>Loads a scene as Application.LoadLevel does, then runs its first frame.</summary>
+	/// <summary>Loads a scene as Application.LoadLevel does, then runs the new scene's first frame.</summary>
 	public void Load(string level)
 	{
 		Application.LoadLevel(level);
@@ -50,7 +50,7 @@ public class Host
 	/// OnGUI control by its text (converted from GUI coordinates, y down).</summary>
 	public Vector2 PointOf(string name)
 	{
-		var elements = Engine.Live().SelectMany(g => g.GetComponentsInChildren(typeof(GUIElement))).Cast<GUIElement>().ToList();
+		var elements = Elements();
 		var element = elements.FirstOrDefault(e => e.name == name) ?? elements.FirstOrDefault(e => e.enabled && e is GUIText && ((GUIText)e).text == name);
 		if (element != null) return Centre(element.Box);
 		var control = GUI.Drawn.Where(c => c.text == name).Select(c => (GUI.Control?)c).FirstOrDefault();
@@ -58,6 +58,8 @@ public class Host
 		var centre = Centre(control.Value.rect);
 		return new Vector2(centre.x, Screen.height - centre.y);
 	}
+
+	static List<GUIElement> Elements() { return Engine.Live().Select(g => (GUIElement)g.GetComponent(typeof(GUIElement))).Where(e => e).ToList(); }
 
 	static Vector2 Centre(Rect r) { return new Vector2(r.x + r.width / 2, r.y + r.height / 2); }
 
@@ -155,12 +157,11 @@ public class Host
 	}
 
 	/// <summary>The scene, each enabled GUIText as name: text, the enabled buttons, the particle effects
-	/// emitting, what OnGUI drew,
-	/// then what the game opened, logged or asked for since the last report.</summary>
+	/// emitting, what OnGUI drew, then what the game opened, logged or asked for since the last report.</summary>
 	public string Report()
 	{
 		var s = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
-		var elements = Engine.Live().Select(g => (GUIElement)g.GetComponent(typeof(GUIElement))).Where(e => e && e.enabled).ToList();
+		var elements = Elements().Where(e => e.enabled).ToList();
 		foreach (var t in elements.OfType<GUIText>().Where(t => t.text != ""))
 			s.Append("  " + t.name + ": " + t.text.Replace("\n", " | ") + "\n");
 		s.Append("  buttons: " + string.Join(" ", elements.OfType<GUITexture>().Select(b => b.name)) + "\n");

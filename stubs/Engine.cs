@@ -38,7 +38,7 @@ namespace UnityEngine
 		{
 			live.Clear(); doomed.Clear(); coroutines.Clear(); Resources.Clear(); Log.Clear(); OpenedUrls.Clear();
 			PlayerPrefs.DeleteAll();
-			time = fixedTime = 0; FrameCount = 0; QuitRequested = false; pendingLevel = null;
+			time = fixedTime = 0; FrameCount = 0; QuitRequested = false; pendingLevel = null; Contacts = null;
 			Time.timeScale = 1; Time.deltaTime = 0;
 			Application.loadedLevelName = null;
 			Input.Clear();
