@@ -200,9 +200,9 @@ namespace UnityEngine
 			var go = new GameObject(source.name) { tag = source.tag };
 			map[source] = go;
 			map[source.transform] = go.transform;
+			go.transform.parent = parent;
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
-			if (!(parent is null)) { go.transform.parent = parent; go.transform.localPosition = source.transform.localPosition; go.transform.localRotation = source.transform.localRotation; }
 			foreach (var c in source.components.Skip(1))
 			{
 				var copy = c.Copy();
