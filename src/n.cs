@@ -18,7 +18,7 @@ public class n : MonoBehaviour
 	public UnityScript.Lang.Array positions;
 	
 	[System.NonSerialized]
-	public static int[] inventoryArray = new int[3];
+	public static int[] inventoryArray = Inventory.inventoryArray;
 	public float fontSize;
 	
 	
@@ -64,8 +64,7 @@ public class n : MonoBehaviour
 	
 		if (CarControl.currentLap == 3 && Time.timeScale == 1)
 		{
-			// Coins are saved from Inventory's array, while nitro and rockets come from this
-			// class's own array.
+			// Inventory's array and this class's are the same array.
 			PlayerPrefs.SetInt("Coins", Inventory.inventoryArray[2]);
 			PlayerPrefs.SetInt("Position", currentPos);
 			PlayerPrefs.SetInt("Nitro", inventoryArray[0]);

@@ -216,14 +216,18 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void OlderHudListsNitrosAndRockets()
+	public void OlderHudListsNitrosRocketsAndPickupsAndSavesTheBalance()
 	{
-		var host = Race(3, "Nitro", 2, "Rocket", 1, "Coins", 40);
+		var host = Race(3, "Car", 2, "Nitro", 2, "Rocket", 1, "Coins", 40);
 		Assert.Equal("Position: 1 Lap: 0/2", Play.Text("lapCheckpoint"));
 		Assert.Equal("Nitro: 2\nRockets: 1\nCoins: 40", Play.Text("inventoryText"));
+		Assert.Equal("1/3", Play.Text("guiRocket"));
+		host.Run("enter Coin(Clone) PlayerColl");
+		Assert.Equal("Nitro: 2\nRockets: 1\nCoins: 90", Play.Text("inventoryText"));
 		Pass(host, "PlayerColl", 0, 1, 2, 3, 0, 1, 2, 3, 0);
 		Assert.Equal("TrackEnd", Play.Level);
 		Assert.Equal(2, PlayerPrefs.GetInt("Nitro"));
+		Assert.Equal(90, PlayerPrefs.GetInt("Coins"));
 	}
 
 	[Fact]
