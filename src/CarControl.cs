@@ -300,12 +300,12 @@ public class CarControl : MonoBehaviour {
 		    wrongWay.enabled = true;
 		
 		//wrong way detection
-		if(positionCounter<oldDistance)
+		if(distance>oldDistance)
 			wrong = 1;
 		else
 			wrong = 0;
 		
-		oldDistance = positionCounter;
+		oldDistance = distance;
 			
 		//Steering:
 

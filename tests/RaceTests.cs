@@ -107,7 +107,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void WrongWayShowsOnlyAfterTheScoreFallsForAboutFourSeconds()
+	public void WrongWayShowsOnlyAfterMovingAwayFromTheNextCheckpointForAboutFourSecondsInEachLap()
 	{
 		var host = Race(1, "Car", 1);
 		var sign = Play.Get<GUITexture>("wrongWay");
@@ -118,6 +118,13 @@ public class RaceTests
 		host.Drive("Car1(Clone)", new Vector3(0, 0, -0.04f), 180);
 		Assert.False(sign.enabled);
 		host.Drive("Car1(Clone)", new Vector3(0, 0, -0.04f), 40);
+		Assert.True(sign.enabled);
+		Pass(host, "PlayerColl", 0);
+		host.Drive("Car1(Clone)", new Vector3(0, 0, 0.4f), 250);
+		Assert.False(sign.enabled);
+		host.Drive("Car1(Clone)", new Vector3(0, 0, -0.4f), 180);
+		Assert.False(sign.enabled);
+		host.Drive("Car1(Clone)", new Vector3(0, 0, -0.4f), 40);
 		Assert.True(sign.enabled);
 	}
 
