@@ -132,10 +132,14 @@ namespace UnityEngine
 		{
 			string level = pendingLevel;
 			pendingLevel = null;
+			GameObject[] scene;
+			// As in Unity, a level the build lacks is only an error and the scene stays.
+			try { scene = SceneBuilder(level).ToArray(); }
+			catch (ArgumentException e) { Log.Add("error: " + e.Message); return; }
 			foreach (var g in Live().Where(g => g.transform.parent is null && !g.keep)) Remove(g);
 			Application.loadedLevelName = level;
 			LoadFrame = FrameCount;
-			Activate(SceneBuilder(level).ToArray());
+			Activate(scene);
 		}
 
 		internal static void Destroy(Object obj, float t) { doomed.Add(Tuple.Create(obj, time + t)); }

@@ -76,7 +76,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LeaveScreenReturnsToTheMenuOnLeaveAndOnBack()
+	public void LeaveScreenReturnsToTheMenuOnLeaveAndOnBackAndRestartsTheTrack()
 	{
 		var host = Play.Scene("Leave");
 		host.Tap("leave");
@@ -84,6 +84,10 @@ public class MenuTests
 		host.Load("Leave");
 		host.Tap("back");
 		Assert.Equal("MainMenu", Play.Level);
+		PlayerPrefs.SetInt("SelectedTrack", 2);
+		host.Load("Leave");
+		host.Tap("restart");
+		Assert.Equal("Level2", Play.Level);
 	}
 
 	[Fact]
