@@ -54,6 +54,7 @@ public class AIScript3 : MonoBehaviour
 	public Vector3 centerChange;
 	public float nitroTime = 3;
 	public bool nitro;
+	private bool inBrakeZone;
 	public ParticleSystem nitroEmitter;
 	public GameObject player;
 
@@ -138,6 +139,7 @@ public class AIScript3 : MonoBehaviour
 			maxTorque = torque;
 			topSpeed = topSpeedDefault;
 		}
+		if (inBrakeZone) topSpeed = minTopSpeed;
 
 		// At or above topSpeed the gear keeps its last value, but drive torque is cut below
 		// anyway.
@@ -303,12 +305,12 @@ public class AIScript3 : MonoBehaviour
 	{
 		// Entering a nitro zone mid-boost does not restart the timer.
 		if (other.tag == "nitroZone" && !nitro) nitro = true;
-		if (other.tag == "brakeZone") topSpeed = minTopSpeed;
+		if (other.tag == "brakeZone") inBrakeZone = true;
 	}
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (other.tag == "brakeZone") topSpeed = topSpeedDefault;
+		if (other.tag == "brakeZone") inBrakeZone = false;
 	}
 
 	public new virtual void Main() {}

@@ -355,7 +355,7 @@ public class CarControl : MonoBehaviour {
 			//enable nitro emitter
 			nitroEmitter.enableEmission = true;  
 			nitroTime-=Time.deltaTime;
-            topSpeed = (topSpeed + topSpeedLvl*2)*1.2f;
+            topSpeed = (defaultTopSpeed + topSpeedLvl*2)*1.2f;
 			
 			if(currentSpeed < topSpeed)
 				rigidbody.AddRelativeForce(0, 0, 1500);

@@ -28,7 +28,6 @@ public class RocketMovementEnemy : MonoBehaviour {
 		// Moves along its own facing each frame, then turns toward the target; damping sets how
 		// quickly Slerp closes the remaining angle.
 		transform.Translate(Vector3.forward * velosityPower*Time.deltaTime);
-		transform.LookAt(target.transform);
 		var rotation = Quaternion.LookRotation(target.transform.position-transform.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation,rotation,Time.deltaTime*damping);
 	}
