@@ -23,14 +23,14 @@ public virtual void OnCollisionEnter (Collision collision) {
 		{
 			// The force falls off with distance and is zero beyond radius.
 			collision.rigidbody.AddExplosionForce (power, explosionPos, radius, explosiveLift);
-			audio.PlayOneShot(boom);
+			AudioSource.PlayClipAtPoint(boom, transform.position, audio.volume);
 			Instantiate (explosion,transform.position,transform.rotation);
 			Destroy (gameObject);
 		}
 		else
 		{
 			Instantiate (explosion,transform.position,transform.rotation);
-			audio.PlayOneShot(boom);
+			AudioSource.PlayClipAtPoint(boom, transform.position, audio.volume);
 			Destroy (gameObject);
 		}
     }

@@ -28,14 +28,14 @@ public virtual void OnCollisionEnter (Collision collision) {
 		if (collision.gameObject.tag == "Enemy1" || collision.gameObject.tag == "Enemy2")
 		{
 			collision.rigidbody.AddExplosionForce (power, explosionPos, radius, explosiveLift);
-			audio.PlayOneShot(boom);
+			AudioSource.PlayClipAtPoint(boom, transform.position, audio.volume);
 			Instantiate (explosion,transform.position,transform.rotation);
 			Destroy (gameObject);
 		}
 		else
 		{
 			Instantiate (explosion,transform.position,transform.rotation);
-			audio.PlayOneShot(boom);
+			AudioSource.PlayClipAtPoint(boom, transform.position, audio.volume);
 			Destroy (gameObject);
 		}
     }

@@ -36,6 +36,19 @@ namespace UnityEngine
 		public List<AudioClip> played = new List<AudioClip>();
 		public void PlayOneShot(AudioClip clip) { played.Add(clip); }
 
+		/// <summary>Plays on a new object at the point, which removes itself after a second (clips
+		/// have no length here).</summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
+		{
+			var g = new GameObject("One shot audio");
+			g.transform.position = position;
+			var source = g.AddComponent<AudioSource>();
+			source.volume = volume;
+			source.PlayOneShot(clip);
+			Engine.Activate(g);
+			Object.Destroy(g, 1);
+		}
+
 		internal override Component Copy()
 		{
 			var copy = (AudioSource)base.Copy();
