@@ -104,6 +104,8 @@ public class RaceTests
 		Assert.True(Car().nitro);
 		Assert.Equal(0, Inventory.inventoryArray[0]);
 		Assert.Equal(1.5f, Car().nitroTime);
+		host.Frames(5);
+		Assert.Equal((Car().defaultTopSpeed + Car().topSpeedLvl * 2) * 1.2f, Car().topSpeed);
 	}
 
 	[Fact]
@@ -269,6 +271,7 @@ public class RaceTests
 		Assert.Equal(0, ai2.wheelRR.brakeTorque);
 		var ai3 = Play.Get<AIScript3>("Enemy3");
 		host.Run("enter Enemy3 BrakeZone");
+		host.Frames(1);
 		Assert.Equal(ai3.minTopSpeed, ai3.topSpeed);
 		Pass(host, "Enemy3", 0);
 		host.Frames(1);
@@ -339,6 +342,7 @@ public class RaceTests
 		Host.Find("Enemy1").transform.position = rocket.transform.position;
 		host.Run("hit Rocket(Clone) Enemy1");
 		Assert.True(rocket == null);
+		Assert.Equal("boom", Host.Find("One shot audio").audio.played.Single().name);
 		Assert.True(Host.Find("Enemy1").rigidbody.velocity.y > 0);
 		Assert.False(GameObject.Find("Explosion(Clone)") is null);
 		host.Frames(110);
@@ -359,9 +363,11 @@ public class RaceTests
 		host.Run("move Car1(Clone) 10 0 40");
 		host.Frames(5);
 		Assert.True(rocket.transform.forward.x > 0);
+		Assert.True(Vector3.Dot(rocket.transform.forward, (Host.Find("Car1(Clone)").transform.position - rocket.transform.position).normalized) < 0.99f);
 		Host.Find("Car1(Clone)").transform.position = rocket.transform.position;
 		host.Run("hit EnemyRocket(Clone) Car1(Clone)");
 		Assert.True(rocket == null);
+		Assert.Equal("boom", Host.Find("One shot audio").audio.played.Single().name);
 		Assert.True(Host.Find("Car1(Clone)").rigidbody.velocity.y > 0);
 	}
 
