@@ -44,7 +44,7 @@ public class AIavoidance : MonoBehaviour
 		if (Physics.Raycast(lc, transform.forward, out hitClose, 1) && hitClose.transform != transform)
 		{
 			Debug.DrawLine(lc, hitClose.point, Color.red);
-			dir += hit.normal * 20f;
+			dir += hitClose.normal * 20f;
 		}
 
 		if (Physics.Raycast(rc, transform.forward, out hit, 1) && hit.transform != transform)

@@ -286,7 +286,7 @@ public class CarSelect : MonoBehaviour
                     Application.LoadLevel("MainMenu");
                 }
                 else
-                    break;
+                    continue;
             }
         }
     }

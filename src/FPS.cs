@@ -23,6 +23,9 @@ public class FPS : MonoBehaviour {
 	
 	void	Update ()
 	{
+		if( Time.deltaTime == 0 )													//  Paused: no frame to count
+			return;
+		
 		timeleft -= Time.deltaTime;													//  Time Left
 		
 		// timeScale/deltaTime is this frame's rate. It is summed here and averaged over the

@@ -53,13 +53,12 @@ public class Inventory : MonoBehaviour
 		enemy1Pos = AIScript1.positionCounter;
 		enemy2Pos = AIScript2.positionCounter;
 	
-		// A higher counter means further ahead. Any tie matches no branch, so the previous
-		// position is kept.
-		if (playerPos > enemy1Pos && playerPos > enemy2Pos)
+		// A higher counter means further ahead. A tie counts as ahead.
+		if (playerPos >= enemy1Pos && playerPos >= enemy2Pos)
 			currentPos = 1;
-		else if (playerPos > enemy1Pos && playerPos < enemy2Pos)
+		else if (playerPos >= enemy1Pos && playerPos < enemy2Pos)
 			currentPos = 2;
-		else if (playerPos < enemy1Pos && playerPos > enemy2Pos)
+		else if (playerPos < enemy1Pos && playerPos >= enemy2Pos)
 			currentPos = 2;
 		else if (playerPos < enemy1Pos && playerPos < enemy2Pos)
 			currentPos = 3;

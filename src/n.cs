@@ -50,11 +50,11 @@ public class n : MonoBehaviour
 		enemy2Pos = AIScript2.positionCounter;
 	
 	
-		if (playerPos > enemy1Pos && playerPos > enemy2Pos)
+		if (playerPos >= enemy1Pos && playerPos >= enemy2Pos)
 			currentPos = 1;
-		else if (playerPos > enemy1Pos && playerPos < enemy2Pos)
+		else if (playerPos >= enemy1Pos && playerPos < enemy2Pos)
 			currentPos = 2;
-		else if (playerPos < enemy1Pos && playerPos > enemy2Pos)
+		else if (playerPos < enemy1Pos && playerPos >= enemy2Pos)
 			currentPos = 2;
 		else if (playerPos < enemy1Pos && playerPos < enemy2Pos)
 			currentPos = 3;
