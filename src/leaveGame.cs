@@ -32,10 +32,6 @@ public class leaveGame : MonoBehaviour {
 			{
 				if( back.HitTest(touch.position))
 					Application.LoadLevel("MainMenu");
-			}
-			
-			if (touch.phase == TouchPhase.Began)
-			{
 				if( restart.HitTest(touch.position))
 					Application.LoadLevel("Level" + PlayerPrefs.GetInt("SelectedTrack"));
 			}
