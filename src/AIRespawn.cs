@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Respawns an AI car at the nearest object tagged "Respawn" when it stays slow for a while or
@@ -28,11 +27,11 @@ public class AIRespawn : MonoBehaviour
     {
         bool gd = true;
         velocity = transform.rigidbody.velocity;
-        if (Extensions.get_length(respawnsAI) > 0)
+        if (respawnsAI.Length > 0)
         {
             closestRespawn = respawnsAI[0];
             float closestDistance = Vector3.Distance(transform.position, respawnsAI[0].transform.position);
-            for (int i = 0; i < Extensions.get_length(respawnsAI); i++)
+            for (int i = 0; i < respawnsAI.Length; i++)
             {
                 float candidateDistance = Vector3.Distance(transform.position, respawnsAI[i].transform.position);
                 // Strict comparison keeps the earlier point on ties. Distances are never negative,

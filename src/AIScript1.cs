@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -275,12 +274,7 @@ public class AIScript1 : MonoBehaviour
 
     public virtual void NavigateTowardsWaypoint()
     {
-        object item = waypoints[currentWaypoint];
-        if (!(item is Transform))
-        {
-            item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
-        }
-        Transform waypoint = (Transform)item;
+        Transform waypoint = (Transform)waypoints[currentWaypoint];
         // Uses the car's own height, so height differences between car and waypoint do not affect
         // steering.
         Vector3 relativePosition = this.transform.InverseTransformPoint(waypoint.position.x, this.transform.position.y, waypoint.position.z);
@@ -304,21 +298,13 @@ public class AIScript1 : MonoBehaviour
     {
         // GetComponentsInChildren includes the container itself, so it is skipped below. The
         // children's order sets the waypoint order.
-        UnityScript.Lang.Array children = (UnityScript.Lang.Array)waypointContainer.GetComponentsInChildren(typeof(Transform));
+        Component[] children = waypointContainer.GetComponentsInChildren(typeof(Transform));
         waypoints = new UnityScript.Lang.Array();
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(children);
-        while (enumerator.MoveNext())
+        foreach (Transform child in children)
         {
-            object item = enumerator.Current;
-            if (!(item is Transform))
-            {
-                item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
-            }
-            Transform child = (Transform)item;
             if (child != waypointContainer.transform)
             {
                 waypoints[waypoints.length] = child;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -268,12 +267,7 @@ public class AIScript2 : MonoBehaviour
 
     public virtual void NavigateTowardsWaypoint()
     {
-        object item = waypoints[currentWaypoint];
-        if (!(item is Transform))
-        {
-            item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
-        }
-        Transform waypoint = (Transform)item;
+        Transform waypoint = (Transform)waypoints[currentWaypoint];
         // Flattens the target to the car's height so vertical offset does not affect steering.
         Vector3 relativePosition = this.transform.InverseTransformPoint(waypoint.position.x, this.transform.position.y, waypoint.position.z);
         inputSteer = relativePosition.x / relativePosition.magnitude;
@@ -292,21 +286,13 @@ public class AIScript2 : MonoBehaviour
     {
         // The container's own transform is skipped below. Only the children in hierarchy order
         // form the route.
-        UnityScript.Lang.Array children = (UnityScript.Lang.Array)waypointContainer.GetComponentsInChildren(typeof(Transform));
+        Component[] children = waypointContainer.GetComponentsInChildren(typeof(Transform));
         waypoints = new UnityScript.Lang.Array();
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(children);
-        while (enumerator.MoveNext())
+        foreach (Transform child in children)
         {
-            object item = enumerator.Current;
-            if (!(item is Transform))
-            {
-                item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
-            }
-            Transform child = (Transform)item;
             if (child != waypointContainer.transform)
             {
                 waypoints[waypoints.length] = child;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
         }
     }

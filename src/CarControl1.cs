@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class CarControl1 : MonoBehaviour

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -177,33 +176,33 @@ public class CarSelect : MonoBehaviour
             selectedCar = buggy;
             // The slot counts in this text are written as literals and not read from nitroSlots or
             // rocketSlots, so a change to the car data must also be made here.
-            dataGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("NITRO SLOTS = 2", "\n"), "ROCKET SLOTS = 2");
-            accGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ACCELERATION", "\n"), buggy.torqueLvl), "/"), buggy.torqueSlots);
-            topGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TOP SPEED", "\n"), buggy.topSpeedLvl), "/"), buggy.topSpeedSlots);
+            dataGUI.text = "NITRO SLOTS = 2" + "\n" + "ROCKET SLOTS = 2";
+            accGUI.text = "ACCELERATION" + "\n" + buggy.torqueLvl + "/" + buggy.torqueSlots;
+            topGUI.text = "TOP SPEED" + "\n" + buggy.topSpeedLvl + "/" + buggy.topSpeedSlots;
             if (buggy.unlocked == 0)
-                priceGUI.text = RuntimeServices.op_Addition("PRICE: ", buggy.buyValue);
+                priceGUI.text = "PRICE: " + buggy.buyValue;
             else
                 priceGUI.text = "OWNED";
         }
         if (camPos.x == 10)
         {
             selectedCar = oldPickup;
-            dataGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("NITRO SLOTS = 3", "\n"), "ROCKET SLOTS = 3");
-            accGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ACCELERATION", "\n"), oldPickup.torqueLvl), "/"), oldPickup.torqueSlots);
-            topGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TOP SPEED", "\n"), oldPickup.topSpeedLvl), "/"), oldPickup.topSpeedSlots);
+            dataGUI.text = "NITRO SLOTS = 3" + "\n" + "ROCKET SLOTS = 3";
+            accGUI.text = "ACCELERATION" + "\n" + oldPickup.torqueLvl + "/" + oldPickup.torqueSlots;
+            topGUI.text = "TOP SPEED" + "\n" + oldPickup.topSpeedLvl + "/" + oldPickup.topSpeedSlots;
             if (oldPickup.unlocked == 0)
-                priceGUI.text = RuntimeServices.op_Addition("PRICE: ", oldPickup.buyValue);
+                priceGUI.text = "PRICE: " + oldPickup.buyValue;
             else
                 priceGUI.text = "OWNED";
         }
         if (camPos.x == 20)
         {
             selectedCar = demolition;
-            dataGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("NITRO SLOTS = 4", "\n"), "ROCKET SLOTS = 4");
-            accGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ACCELERATION", "\n"), demolition.torqueLvl), "/"), demolition.torqueSlots);
-            topGUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TOP SPEED", "\n"), demolition.topSpeedLvl), "/"), demolition.topSpeedSlots);
+            dataGUI.text = "NITRO SLOTS = 4" + "\n" + "ROCKET SLOTS = 4";
+            accGUI.text = "ACCELERATION" + "\n" + demolition.torqueLvl + "/" + demolition.torqueSlots;
+            topGUI.text = "TOP SPEED" + "\n" + demolition.topSpeedLvl + "/" + demolition.topSpeedSlots;
             if (demolition.unlocked == 0)
-                priceGUI.text = RuntimeServices.op_Addition("PRICE: ", demolition.buyValue);
+                priceGUI.text = "PRICE: " + demolition.buyValue;
             else
                 priceGUI.text = "OWNED";
         }
@@ -221,7 +220,7 @@ public class CarSelect : MonoBehaviour
             buyButton.enabled = true;
             selectButton.enabled = false;
         }
-        currCoinsGUI.text = RuntimeServices.op_Addition("YOUR COINS : ", (object)currentCoins);
+        currCoinsGUI.text = "YOUR COINS : " + currentCoins;
         // The camera move is applied before the touches are read, so a tap on an arrow shows up
         // one frame later.
         Camera.main.transform.position = camPos;

@@ -1,11 +1,11 @@
 // Stand-in for UnityScript.Lang, Unity's own script runtime (not here): the dynamic Array, which grows
-// when an index past its end is set, and the helpers compiled UnityScript calls.
+// when an index past its end is set.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
 {
-	public class Array : IEnumerable
+	public class Array
 	{
 		readonly List<object> items = new List<object>();
 
@@ -25,20 +25,5 @@ namespace UnityScript.Lang
 				items[index] = value;
 			}
 		}
-
-		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array a) { return a.Length; }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object collection) { return ((IEnumerable)collection).GetEnumerator(); }
-
-		/// <summary>Writes a changed loop value back into its collection; references need nothing.</summary>
-		public static void Update(IEnumerator enumerator, object newValue) { }
 	}
 }
