@@ -11,7 +11,7 @@ public class AIScript1 : MonoBehaviour
     [NonSerialized]
     public static int currentCheckpoint;
     [NonSerialized]
-    public static Int32[] ai1InventoryArray = new int[4];
+    public static int[] ai1InventoryArray = new int[4];
     [NonSerialized]
     public static int currentLap;
     [NonSerialized]

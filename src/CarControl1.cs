@@ -126,17 +126,17 @@ public class CarControl1 : MonoBehaviour
 		
 		
 		// UI
-		fireButton = ((GameObject)GameObject.Find("fireButton")).guiTexture;
-		nextButton = ((GameObject)GameObject.Find("nitroButton")).guiTexture;
-		reverseButton = ((GameObject)GameObject.Find("reverse")).guiTexture;
-		leftButton = ((GameObject)GameObject.Find("left")).guiTexture;
-		rightButton = ((GameObject)GameObject.Find("right")).guiTexture;
-		guiSpeed = ((GameObject)GameObject.Find("guiSpeed")).guiText;
-		guiRocket = ((GameObject)GameObject.Find("guiRocket")).guiText;
-		guiNitro = ((GameObject)GameObject.Find("guiNitro")).guiText;
-		resetButton = ((GameObject)GameObject.Find("reset")).guiTexture;
-		camButton = ((GameObject)GameObject.Find("next")).guiTexture;
-		wrongWay = ((GameObject)GameObject.Find("wrongWay")).guiTexture;
+		fireButton = GameObject.Find("fireButton").guiTexture;
+		nextButton = GameObject.Find("nitroButton").guiTexture;
+		reverseButton = GameObject.Find("reverse").guiTexture;
+		leftButton = GameObject.Find("left").guiTexture;
+		rightButton = GameObject.Find("right").guiTexture;
+		guiSpeed = GameObject.Find("guiSpeed").guiText;
+		guiRocket = GameObject.Find("guiRocket").guiText;
+		guiNitro = GameObject.Find("guiNitro").guiText;
+		resetButton = GameObject.Find("reset").guiTexture;
+		camButton = GameObject.Find("next").guiTexture;
+		wrongWay = GameObject.Find("wrongWay").guiTexture;
 		
 		
 		// Set UI position relative to device
@@ -196,12 +196,12 @@ public class CarControl1 : MonoBehaviour
 			sensitivity = 25;
 		selectedCar = PlayerPrefs.GetInt ("Car");
 		tiltBool = PlayerPrefs.GetInt ("Tilt");
-		((Behaviour)wrongWay).enabled = false;
+		wrongWay.enabled = false;
 	}
 	
 	public virtual void  Start()
 	{
-		checkPointArray = ((CheckpointCounterOnPlayer)((GameObject)GameObject.Find("CheckpointArray")).GetComponent(typeof(CheckpointCounterOnPlayer))).checkPointArray;
+		checkPointArray = GameObject.Find("CheckpointArray").GetComponent<CheckpointCounterOnPlayer>().checkPointArray;
 		
 		axisV = 1;
 		this.respawns = GameObject.FindGameObjectsWithTag("Respawn");
@@ -235,17 +235,17 @@ public class CarControl1 : MonoBehaviour
 		guiNitro.text = (Inventory.inventoryArray[0]).ToString();
 		guiRocket.text = (Inventory.inventoryArray[1]).ToString();
 		if(tiltBool == 1){
-			((Behaviour)leftButton).enabled = false;
-			((Behaviour)rightButton).enabled = false;
+			leftButton.enabled = false;
+			rightButton.enabled = false;
 			this.axisH = Input.acceleration.x;
 		}else{
-			((Behaviour)leftButton).enabled = true;
-			((Behaviour)rightButton).enabled = true;
+			leftButton.enabled = true;
+			rightButton.enabled = true;
 		}
 	
 		// Check for how far its left to next checkpoint
 		var target= this.checkPointArray[currentCheckpoint];
-		distance = Vector3.Distance(((Component)target).transform.position, transform.position);
+		distance = Vector3.Distance(target.transform.position, transform.position);
 		// The counter only grows when the shared checkpoint index changes, so it keeps counting
 		// past the array length across laps; tempCheck starts at 0, matching the index reset in
 		// Awake.
@@ -266,13 +266,13 @@ public class CarControl1 : MonoBehaviour
 		if(wrong == 1)
 			timerW = timerW-Time.deltaTime;
 		if(wrong == 0){
-			((Behaviour)this.wrongWay).enabled = false;
+			this.wrongWay.enabled = false;
 			// Reset to 4 seconds here, not the 3 set at construction, so the first warning of a
 			// session can come one second sooner than later ones.
 			timerW = 4f;
 		}
 		if(timerW<0)
-			((Behaviour)this.wrongWay).enabled = true;
+			this.wrongWay.enabled = true;
 
 		// A score that does not rise since the last physics step counts as wrong way; standing
 		// still also sets it, and the warning only shows after timerW has run below zero.
@@ -424,10 +424,10 @@ public class CarControl1 : MonoBehaviour
 	public virtual IEnumerator TouchControler()
 	{
 		Touch[] touches= Input.touches;
-		for(var i= 0; i < ((System.Array)touches).Length; i++)
+		for(var i= 0; i < touches.Length; i++)
 		{
 			Touch touch = touches[i];
-			if (touch.phase == TouchPhase.Stationary && this.reverseButton.HitTest((Vector3)touch.position))
+			if (touch.phase == TouchPhase.Stationary && this.reverseButton.HitTest(touch.position))
 				this.axisV = -1;
 			else
 				this.axisV = 1;
@@ -456,10 +456,10 @@ public class CarControl1 : MonoBehaviour
 			// carry a Rigidbody for its rotation to be read.
 			if ((((touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved) && this.resetButton.HitTest(touch.position)) && this.respawns.Length > 0)){
 				var nearResp= this.respawns[0];
-				var distToLG= Vector3.Distance(transform.position,((GameObject)this.respawns[0]).transform.position);
+				var distToLG= Vector3.Distance(transform.position,this.respawns[0].transform.position);
 				for (var j= 0; j < this.respawns.Length; j++)
 				{
-					var p= Vector3.Distance(transform.position,((GameObject)this.respawns[j]).transform.position);
+					var p= Vector3.Distance(transform.position,this.respawns[j].transform.position);
 					if (p<distToLG)
 					{
 						nearResp = this.respawns[j];
@@ -525,25 +525,25 @@ public class CarControl1 : MonoBehaviour
 		Vector3 wheelPos;
 		// Ray from the collider down its reach of radius plus suspension; on a hit the wheel sits
 		// one radius above the ground, otherwise it hangs at full suspension drop.
-		if (Physics.Raycast(((Component)wheelFL).transform.position, -((Component)wheelFL).transform.up, out hit, wheelFL.radius + wheelFL.suspensionDistance))
-			wheelPos = hit.point + (((Component)wheelFL).transform.up * wheelFL.radius);
+		if (Physics.Raycast(wheelFL.transform.position, -wheelFL.transform.up, out hit, wheelFL.radius + wheelFL.suspensionDistance))
+			wheelPos = hit.point + (wheelFL.transform.up * wheelFL.radius);
 		else
-			wheelPos = ((Component)wheelFL).transform.position - (((Component)wheelFL).transform.up * wheelFL.suspensionDistance);
+			wheelPos = wheelFL.transform.position - (wheelFL.transform.up * wheelFL.suspensionDistance);
 		this.wheelFLTrans.position = wheelPos;
-		if (Physics.Raycast(((Component)wheelFR).transform.position, -((Component)wheelFR).transform.up, out hit, wheelFR.radius + wheelFR.suspensionDistance))
-			wheelPos = hit.point + (((Component)wheelFR).transform.up * wheelFR.radius);
+		if (Physics.Raycast(wheelFR.transform.position, -wheelFR.transform.up, out hit, wheelFR.radius + wheelFR.suspensionDistance))
+			wheelPos = hit.point + (wheelFR.transform.up * wheelFR.radius);
 		else
-			wheelPos = ((Component)wheelFR).transform.position - (((Component)wheelFR).transform.up * wheelFR.suspensionDistance);
+			wheelPos = wheelFR.transform.position - (wheelFR.transform.up * wheelFR.suspensionDistance);
 		this.wheelFRTrans.position = wheelPos;
-		if (Physics.Raycast(((Component)wheelRL).transform.position, -((Component)wheelRL).transform.up, out hit, wheelRL.radius + wheelRL.suspensionDistance))
-			wheelPos = hit.point + (((Component)wheelRL).transform.up * wheelRL.radius);
+		if (Physics.Raycast(wheelRL.transform.position, -wheelRL.transform.up, out hit, wheelRL.radius + wheelRL.suspensionDistance))
+			wheelPos = hit.point + (wheelRL.transform.up * wheelRL.radius);
 		else
-			wheelPos =((Component)wheelRL).transform.position - (((Component)wheelRL).transform.up * wheelRL.suspensionDistance);
+			wheelPos =wheelRL.transform.position - (wheelRL.transform.up * wheelRL.suspensionDistance);
 		this.wheelRLTrans.position = wheelPos;
-		if (Physics.Raycast(((Component)wheelRR).transform.position, -((Component)wheelRR).transform.up, out hit, wheelRR.radius + wheelRR.suspensionDistance))
-			wheelPos = hit.point + (((Component)wheelRR).transform.up * wheelRR.radius);
+		if (Physics.Raycast(wheelRR.transform.position, -wheelRR.transform.up, out hit, wheelRR.radius + wheelRR.suspensionDistance))
+			wheelPos = hit.point + (wheelRR.transform.up * wheelRR.radius);
 		else
-			wheelPos = ((Component)wheelRR).transform.position - (((Component)wheelRR).transform.up * wheelRR.suspensionDistance);
+			wheelPos = wheelRR.transform.position - (wheelRR.transform.up * wheelRR.suspensionDistance);
 		this.wheelRRTrans.position = wheelPos;
 	}
 	public virtual void  Main()

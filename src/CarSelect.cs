@@ -230,13 +230,13 @@ public class CarSelect : MonoBehaviour
             // frame.
             if (touch.phase == TouchPhase.Began)
             {
-                if (leftButton.HitTest((Vector3)touch.position))
+                if (leftButton.HitTest(touch.position))
                 {
                     Instantiate(clickSound, Vector3.zero, Quaternion.identity);
                     if (camPos.x != 0)
                         camPos.x = camPos.x - 10;
                 }
-                else if (rightButton.HitTest((Vector3)touch.position))
+                else if (rightButton.HitTest(touch.position))
                 {
                     Instantiate(clickSound, Vector3.zero, Quaternion.identity);
                     // The two arrow checks together keep camPos.x inside 0 to 20, so it always
@@ -244,7 +244,7 @@ public class CarSelect : MonoBehaviour
                     if (camPos.x < 20)
                         camPos.x = camPos.x + 10;
                 }
-                else if (selectButton.HitTest((Vector3)touch.position))
+                else if (selectButton.HitTest(touch.position))
                 {
                     Instantiate(clickSound, Vector3.zero, Quaternion.identity);
                     if (selectedCar.unlocked == 1)
@@ -257,7 +257,7 @@ public class CarSelect : MonoBehaviour
                         Application.LoadLevel("CarUpgrade");
                     }
                 }
-                else if (buyButton.HitTest((Vector3)touch.position))
+                else if (buyButton.HitTest(touch.position))
                 {
                     Instantiate(clickSound, Vector3.zero, Quaternion.identity);
                     if (selectedCar.unlocked == 0)
@@ -278,7 +278,7 @@ public class CarSelect : MonoBehaviour
                             StartCoroutine(NoCoins());
                     }
                 }
-                else if (backButton.HitTest((Vector3)touch.position))
+                else if (backButton.HitTest(touch.position))
                 {
                     Instantiate(clickSound, Vector3.zero, Quaternion.identity);
                     backButton.color = Color.grey;

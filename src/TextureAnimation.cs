@@ -25,7 +25,7 @@ public class TextureAnimation : MonoBehaviour
         // once.
         int index = (int)(Time.time * framesPerSecond);
         index %= uvAnimationTileX * uvAnimationTileY;
-        Vector2 size = new Vector2((float)1 / uvAnimationTileX,(float)1 / uvAnimationTileY);
+        Vector2 size = new Vector2(1f / uvAnimationTileX,1f / uvAnimationTileY);
         int xv = index % uvAnimationTileX;
         int yv = index / uvAnimationTileX;
         // UV y counts up from the bottom, so row 0 sits at the top; e.g. with one row, tile 5 of

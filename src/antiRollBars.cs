@@ -10,7 +10,7 @@ public class antiRollBars : MonoBehaviour {
 
 	public antiRollBars() {
 
-		AntiRoll = (float) 5000.0;
+		AntiRoll = 5000.0f;
 	}
 	
 	public virtual void FixedUpdate () {

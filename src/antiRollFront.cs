@@ -9,7 +9,7 @@ public class antiRollFront : MonoBehaviour {
 	public float AntiRoll;
 	
 	public antiRollFront() {
-		AntiRoll = (float) 5000.0;
+		AntiRoll = 5000.0f;
 	}
 	public virtual void FixedUpdate () {
 		WheelHit hit;
