@@ -170,16 +170,14 @@ public class AIScript3 : MonoBehaviour
 		wheelRRTrans.Rotate(wheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 		wheelRLTrans.Rotate(wheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 		// Front wheel meshes take their yaw from the collider's steer angle.
-		float calculClone = wheelFL.steerAngle - wheelFLTrans.localEulerAngles.z;
-		Vector3 vc = Vector3.zero;
-		vc = wheelFLTrans.localEulerAngles;
-		vc.y = calculClone;
-		wheelFLTrans.localEulerAngles = vc;
-		float calculClone2 = wheelFR.steerAngle - wheelFRTrans.localEulerAngles.z;
-		Vector3 vc2 = Vector3.zero;
-		vc2 = wheelFRTrans.localEulerAngles;
-		vc2.y = calculClone2;
-		wheelFRTrans.localEulerAngles = vc2;
+		float frontLeftSteer = wheelFL.steerAngle - wheelFLTrans.localEulerAngles.z;
+		Vector3 frontLeftAngles = wheelFLTrans.localEulerAngles;
+		frontLeftAngles.y = frontLeftSteer;
+		wheelFLTrans.localEulerAngles = frontLeftAngles;
+		float frontRightSteer = wheelFR.steerAngle - wheelFRTrans.localEulerAngles.z;
+		Vector3 frontRightAngles = wheelFRTrans.localEulerAngles;
+		frontRightAngles.y = frontRightSteer;
+		wheelFRTrans.localEulerAngles = frontRightAngles;
 
 		// Brakes are only released here, never applied.
 		if (currentSpeed < 120)
@@ -219,48 +217,48 @@ public class AIScript3 : MonoBehaviour
 	public virtual void WheelPosition()
 	{
 		RaycastHit hit = default(RaycastHit);
-		Vector3 m_Pos = default(Vector3);
+		Vector3 wheelPos = default(Vector3);
 		// On ground contact the wheel mesh sits one radius above the hit point. Otherwise it hangs
 		// at full suspension travel.
 		if (Physics.Raycast(wheelFL.transform.position, -wheelFL.transform.up, out hit, wheelFL.radius + wheelFL.suspensionDistance))
 		{
-			m_Pos = hit.point + wheelFL.transform.up * wheelFL.radius;
+			wheelPos = hit.point + wheelFL.transform.up * wheelFL.radius;
 		}
 		else
 		{
-			m_Pos = wheelFL.transform.position - wheelFL.transform.up * wheelFL.suspensionDistance;
+			wheelPos = wheelFL.transform.position - wheelFL.transform.up * wheelFL.suspensionDistance;
 		}
-		wheelFLTrans.position = m_Pos;
+		wheelFLTrans.position = wheelPos;
 
 		if (Physics.Raycast(wheelFR.transform.position, -wheelFR.transform.up, out hit, wheelFR.radius + wheelFR.suspensionDistance))
 		{
-			m_Pos = hit.point + wheelFR.transform.up * wheelFR.radius;
+			wheelPos = hit.point + wheelFR.transform.up * wheelFR.radius;
 		}
 		else
 		{
-			m_Pos = wheelFR.transform.position - wheelFR.transform.up * wheelFR.suspensionDistance;
+			wheelPos = wheelFR.transform.position - wheelFR.transform.up * wheelFR.suspensionDistance;
 		}
-		wheelFRTrans.position = m_Pos;
+		wheelFRTrans.position = wheelPos;
 
 		if (Physics.Raycast(wheelRL.transform.position, -wheelRL.transform.up, out hit, wheelRL.radius + wheelRL.suspensionDistance))
 		{
-			m_Pos = hit.point + wheelRL.transform.up * wheelRL.radius;
+			wheelPos = hit.point + wheelRL.transform.up * wheelRL.radius;
 		}
 		else
 		{
-			m_Pos = wheelRL.transform.position - wheelRL.transform.up * wheelRL.suspensionDistance;
+			wheelPos = wheelRL.transform.position - wheelRL.transform.up * wheelRL.suspensionDistance;
 		}
-		wheelRLTrans.position = m_Pos;
+		wheelRLTrans.position = wheelPos;
 
 		if (Physics.Raycast(wheelRR.transform.position, -wheelRR.transform.up, out hit, wheelRR.radius + wheelRR.suspensionDistance))
 		{
-			m_Pos = hit.point + wheelRR.transform.up * wheelRR.radius;
+			wheelPos = hit.point + wheelRR.transform.up * wheelRR.radius;
 		}
 		else
 		{
-			m_Pos = wheelRR.transform.position - wheelRR.transform.up * wheelRR.suspensionDistance;
+			wheelPos = wheelRR.transform.position - wheelRR.transform.up * wheelRR.suspensionDistance;
 		}
-		wheelRRTrans.position = m_Pos;
+		wheelRRTrans.position = wheelPos;
 	}
 
 	public virtual void NavigateTowardsWaypoint()
@@ -290,10 +288,8 @@ public class AIScript3 : MonoBehaviour
 		// The result includes the container's own Transform, which is skipped below.
 		Component[] waypointContainerTransforms = waypointContainer.GetComponentsInChildren(typeof(Transform));
 		waypoints = new UnityScript.Lang.Array();
-		Transform transformObj = default(Transform);
-		foreach (Transform tempLoopVar_transformObj in waypointContainerTransforms)
+		foreach (Transform transformObj in waypointContainerTransforms)
 		{
-			transformObj = tempLoopVar_transformObj;
 			if (transformObj != waypointContainer.transform)
 			{
 				waypoints[waypoints.length] = transformObj;
@@ -313,5 +309,5 @@ public class AIScript3 : MonoBehaviour
 		if (other.tag == "brakeZone") inBrakeZone = false;
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

@@ -41,5 +41,5 @@ public class AIWeapon1 : MonoBehaviour
 		}
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

@@ -54,5 +54,5 @@ public class AIavoidance : MonoBehaviour
 		}
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

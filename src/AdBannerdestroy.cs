@@ -15,5 +15,5 @@ public class AdBannerdestroy : MonoBehaviour
 		if (Application.loadedLevelName == "loading") Destroy(gameObject);
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

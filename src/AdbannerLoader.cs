@@ -14,5 +14,5 @@ public class AdbannerLoader : MonoBehaviour
 		if (!adB) Instantiate(BannerAd, Vector3.zero, Quaternion.identity);
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

@@ -107,10 +107,6 @@ public class CarControl1 : MonoBehaviour
 		nitroTime = 3;
 	}
 	
-	static CarControl1()
-	{
-	}
-	
 	public virtual void  Awake()
 	{
 		currentLap = 0;
@@ -286,11 +282,11 @@ public class CarControl1 : MonoBehaviour
 		/////////////////////////////////////
 		
 		// Calculate both the low and high speed steer angles based on the car's speed, so we can linearly interpolate between them smoothly.
-		var flow= GetComponent<Rigidbody>().velocity.magnitude/this.lowestSteerAtSpeed;
-		var flowstepangle= Mathf.Lerp(this.lowSpeedSteerAngle, this.highSpeedSteerAngle, flow);
+		var speedFactor= GetComponent<Rigidbody>().velocity.magnitude/this.lowestSteerAtSpeed;
+		var currentSteerAngle= Mathf.Lerp(this.lowSpeedSteerAngle, this.highSpeedSteerAngle, speedFactor);
 		// Turn the wheels proportionally to the user's horizontal controller input, which for a gamepad would be how far the stick is being pushed.
-		this.wheelFR.steerAngle = flowstepangle * (axisH + Input.GetAxis("Horizontal")) * (sensitivity*Time.deltaTime);
-		this.wheelFL.steerAngle = flowstepangle * (axisH + Input.GetAxis("Horizontal")) * (sensitivity*Time.deltaTime);
+		this.wheelFR.steerAngle = currentSteerAngle * (axisH + Input.GetAxis("Horizontal")) * (sensitivity*Time.deltaTime);
+		this.wheelFL.steerAngle = currentSteerAngle * (axisH + Input.GetAxis("Horizontal")) * (sensitivity*Time.deltaTime);
 		
 		// Get the speed on kmph with wheel radius and rotation per seccond
 		this.currentSpeed = ((6 * wheelRL.radius * this.wheelRL.rpm) * 60) / 1000;
@@ -405,14 +401,14 @@ public class CarControl1 : MonoBehaviour
 		this.wheelRLTrans.Rotate((this.wheelRL.rpm / 60) * 360 * Time.deltaTime, 0, 0);
 
 		// Steer the steering wheels in accordance with their joint's localEuler.
-		float value= this.wheelFL.steerAngle - this.wheelFLTrans.localEulerAngles.z;
-		var y= this.wheelFLTrans.localEulerAngles;
-		float z; y.y = (z=value);
-		this.wheelFLTrans.localEulerAngles = y;
-		float value1= this.wheelFR.steerAngle - this.wheelFRTrans.localEulerAngles.z;
-		var y1= this.wheelFRTrans.localEulerAngles;
-		float y2; y1.y = y2=value1;
-		this.wheelFRTrans.localEulerAngles = y1;
+		float frontLeftSteer= this.wheelFL.steerAngle - this.wheelFLTrans.localEulerAngles.z;
+		var frontLeftAngles= this.wheelFLTrans.localEulerAngles;
+		frontLeftAngles.y = frontLeftSteer;
+		this.wheelFLTrans.localEulerAngles = frontLeftAngles;
+		float frontRightSteer= this.wheelFR.steerAngle - this.wheelFRTrans.localEulerAngles.z;
+		var frontRightAngles= this.wheelFRTrans.localEulerAngles;
+		frontRightAngles.y = frontRightSteer;
+		this.wheelFRTrans.localEulerAngles = frontRightAngles;
 		
 		
 		// Placement runs after the spin and steer, so the mesh follows the suspension each frame.
@@ -456,14 +452,14 @@ public class CarControl1 : MonoBehaviour
 			// carry a Rigidbody for its rotation to be read.
 			if ((((touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved) && this.resetButton.HitTest(touch.position)) && this.respawns.Length > 0)){
 				var nearResp= this.respawns[0];
-				var distToLG= Vector3.Distance(transform.position,this.respawns[0].transform.position);
+				var nearDistance= Vector3.Distance(transform.position,this.respawns[0].transform.position);
 				for (var j= 0; j < this.respawns.Length; j++)
 				{
-					var p= Vector3.Distance(transform.position,this.respawns[j].transform.position);
-					if (p<distToLG)
+					var candidateDistance= Vector3.Distance(transform.position,this.respawns[j].transform.position);
+					if (candidateDistance<nearDistance)
 					{
 						nearResp = this.respawns[j];
-						distToLG = p;
+						nearDistance = candidateDistance;
 					}
 				}
 				transform.position = nearResp.transform.position;

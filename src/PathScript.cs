@@ -14,10 +14,8 @@ public class PathScript : MonoBehaviour
 		// Waypoints keep the order the call returns.
 		Component[] waypointContainerTransforms = waypointContainer.GetComponentsInChildren(typeof(Transform));
 		waypoints = new UnityScript.Lang.Array();
-		Transform transformObj = default(Transform);
-		foreach (Transform tempLoopVar_transformObj in waypointContainerTransforms)
+		foreach (Transform transformObj in waypointContainerTransforms)
 		{
-			transformObj = tempLoopVar_transformObj;
 			if (transformObj != waypointContainer.transform)
 			{
 				waypoints[waypoints.length] = transformObj;
@@ -25,5 +23,5 @@ public class PathScript : MonoBehaviour
 		}
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }

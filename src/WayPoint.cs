@@ -21,7 +21,7 @@ public class WayPoint : MonoBehaviour
 				: next.transform.position;
 	}
 
-	public new virtual void Awake()
+	public virtual void Awake()
 	{
 		if (!next)
 			Debug.Log("This waypoint is not connected,you need to set the next waypoint!", this);
@@ -30,7 +30,7 @@ public class WayPoint : MonoBehaviour
 			start = this;
 	}
 
-	public new virtual void OnDrawGizmos()
+	public virtual void OnDrawGizmos()
 	{
 		Gizmos.color = new Color(1, 0, 0, 0.3f);
 		Gizmos.DrawCube(transform.position, new Vector3(5, 5, 5));
@@ -41,5 +41,5 @@ public class WayPoint : MonoBehaviour
 		}
 	}
 
-	public new virtual void Main() {}
+	public virtual void Main() {}
 }
